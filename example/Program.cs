@@ -18,7 +18,8 @@ public static class Program {
     /// <summary>
     /// Runs one line: an optional frame count (default 1), then what is held in those frames: key
     /// names, click:X,Y (a click in the first frame, GUI pixels from the top left) and mouse:DX,DY.
-    /// A word it does not know is reported and the line skipped. Ends with one status line.
+    /// A word it does not know is reported and the line skipped. Ends with one status line: each
+    /// object with its position, and its turn in degrees once it has turned.
     /// </summary>
     public static void Step(string line) {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -45,7 +46,8 @@ public static class Program {
         for (int i = 0; i < frames && !Host.quit; i++)
             Host.Frame(keys, i == 0 ? click : null, mouse);
         Console.WriteLine("frame " + Host.frameCount + ": " + string.Join(", ",
-            Host.objects.Where(o => o.transform.parent == null).Select(o => o.name + " " + o.transform.position)));
+            Host.objects.Where(o => o.transform.parent == null).Select(o => o.name + " " + o.transform.position
+                + (o.transform.localEulerAngles.magnitude > 0 ? " turned " + o.transform.localEulerAngles : ""))));
     }
 
     static bool TryPoint(string text, out Vector2 point) {

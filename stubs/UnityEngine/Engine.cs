@@ -39,7 +39,17 @@ namespace UnityEngine {
     public static class Screen {
         public static int width { get { return 1920; } }
         public static int height { get { return 1080; } }
-        public static bool lockCursor { get; set; }
+        static bool locked;
+
+        /// <summary>The host shows the cursor's lock when it changes.</summary>
+        public static bool lockCursor {
+            get { return locked; }
+            set {
+                if (value != locked)
+                    Host.Print(value ? "cursor: locked" : "cursor: released");
+                locked = value;
+            }
+        }
     }
 
     public static class Application {
