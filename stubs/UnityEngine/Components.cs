@@ -33,7 +33,7 @@ namespace UnityEngine {
         public Rect rect = new Rect(0, 0, 1, 1);
         public Matrix4x4 projectionMatrix = Matrix4x4.identity;
         /// <summary>Whether the last render drew with GL's backfacing reverted.</summary>
-        public bool renderedReverted;
+        internal bool renderedReverted;
 
         public float pixelWidth { get { return Screen.width * rect.width; } }
 
