@@ -6,12 +6,13 @@ public class HealthPickup : MonoBehaviour {
 	public GameObject Particles;
 	bool Listening = true;
 	/// <summary>
-	/// Only the first collider to enter counts, so health rises by exactly one per pickup.
+	/// Only the first player collider to enter counts, so health rises by exactly one per pickup.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
 		
-		if (Listening)
+		if (Listening && (GameController.Get.DarkPlayer.collider == other
+			|| GameController.Get.LightPlayer.collider == other))
 		{
 	
 			Listening = false;

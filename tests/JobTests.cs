@@ -281,6 +281,10 @@ public class JobTests {
     public void HealthPickupAddsOneHeartOnceThenGoes() {
         Start(1);
         var pickup = Find("Health Pickup");
+        Place("Light Enemy", -5, 10);
+        Run("");
+        Assert.Equal(3, Game.health);
+        Place("Light Enemy", 30, 10);
         Run("30 A");
         Assert.Equal(4, Game.health);
         Place("Light Character", 0, 10);
