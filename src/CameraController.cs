@@ -66,12 +66,6 @@ public class CameraController : MonoBehaviour {
 
     void MoveCamera(float value)
     {
-        Vector3 position01 = GameController.Get.DarkPlayer.transform.position;
-        Vector3 position02 = GameController.Get.LightPlayer.transform.position;
-
-        Vector3 screenPosition01 = PlayerCamera01.WorldToScreenPoint(position01);
-        Vector3 screenPosition02 = PlayerCamera02.WorldToScreenPoint(position02);
-
         Vector3 lerpPosition01 = new Vector3(PlayerCamera01.transform.position.x + value,
                                             PlayerCamera01.transform.position.y,
                                             PlayerCamera01.transform.position.z);

@@ -6,9 +6,7 @@ public class HUDController : MonoBehaviour {
 
 	public void OnGUI() {
 
-		// texSize is computed but not used; the background is stretched over the whole screen.
-		float texSize = Screen.height*0.1f;
-		
+		// The background is stretched over the whole screen.
 	GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), heartBeatBackground ,ScaleMode.StretchToFill);
 		
 

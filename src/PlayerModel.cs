@@ -36,7 +36,6 @@ public class PlayerModel : MonoBehaviour {
 	bool isOnFloor {
 		get {
 			float cacheRadius = this.GetComponent<SphereCollider>().radius;
-			float sphereCenterAdjustment = this.GetComponent<SphereCollider>().radius * 0.5f;
 			// Counts as grounded if a short ray hits below or vertical speed is near zero, so the
 			// top of a jump arc also passes.
 			return Physics.Raycast(transform.position, -Vector3.up.normalized, cacheRadius + 0.1f)
