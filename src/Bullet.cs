@@ -27,7 +27,7 @@ public class Bullet : MonoBehaviour {
         {
             Destroy(gameObject);
         }
-        timer += 1f * Time.deltaTime;
+        timer += Time.deltaTime;
         
         // Velocity is reset every frame, so the bullet moves only along x at 3.5 units per second.
         rigidbody.velocity = new Vector3(direction*3.5f,0, 0);
@@ -51,7 +51,7 @@ public class Bullet : MonoBehaviour {
         //Enemy
         if (other.tag == "Enemy")
         {
-            IEnemy temp = other.transform.gameObject.GetComponent(typeof(IEnemy)) as IEnemy;
+            IEnemy temp = other.GetComponent(typeof(IEnemy)) as IEnemy;
             temp.GetHit();
         }
 

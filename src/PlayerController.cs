@@ -42,10 +42,10 @@ public class PlayerController : MonoBehaviour {
 
 		// The timer only runs after a shot, so an unused reload does not accumulate.
 		if(Player1Fired){
-			Player1RTimer+= 1f* Time.deltaTime;
+			Player1RTimer+= Time.deltaTime;
 		}
 		if(Player2Fired){
-			Player2RTimer+= 1f* Time.deltaTime;
+			Player2RTimer+= Time.deltaTime;
 		}
 
 	}

@@ -38,7 +38,7 @@ public class PlayerModel : MonoBehaviour {
 			float cacheRadius = this.GetComponent<SphereCollider>().radius;
 			// Counts as grounded if a short ray hits below or vertical speed is near zero, so the
 			// top of a jump arc also passes.
-			return Physics.Raycast(transform.position, -Vector3.up.normalized, cacheRadius + 0.1f)
+			return Physics.Raycast(transform.position, -Vector3.up, cacheRadius + 0.1f)
 				|| Mathf.Abs(this.rigidbody.velocity.y) < 0.2f;
 			
 		}

@@ -47,12 +47,12 @@ public class SoundEnemy : MonoBehaviour, IEnemy
 			// kills the enemy.
 			if(gameObject.layer == 8 && Vector3.Distance(transform.position, GameController.Get.DarkPlayer.transform.position) < 0.75f)
 			{
-				GameController.Get.DarkPlayer.GetComponent<PlayerModel>().GetHit();
+				GameController.Get.DarkPlayer.GetHit();
 				GetHit();
 			}
 			if(gameObject.layer == 9 && Vector3.Distance(transform.position, GameController.Get.LightPlayer.transform.position) < 0.75f)
 			{
-				GameController.Get.LightPlayer.GetComponent<PlayerModel>().GetHit();
+				GameController.Get.LightPlayer.GetHit();
 				GetHit();
 			}
 
