@@ -51,8 +51,8 @@ public class Bullet : MonoBehaviour {
         //Enemy
         if (other.tag == "Enemy")
         {
-            IEnemy temp = other.GetComponent(typeof(IEnemy)) as IEnemy;
-            temp.GetHit();
+            IEnemy enemy = other.GetComponent(typeof(IEnemy)) as IEnemy;
+            enemy.GetHit();
         }
 
         // Any trigger contact removes the bullet, not only hits.

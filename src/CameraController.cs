@@ -55,9 +55,9 @@ public class CameraController : MonoBehaviour {
         Vector3 screenPosition01 = PlayerCamera01.WorldToScreenPoint(position01);
         Vector3 screenPosition02 = PlayerCamera02.WorldToScreenPoint(position02);
 
-        float a = Mathf.Abs(screenPosition02.x - screenPosition01.x - x); 
+        float gap = Mathf.Abs(screenPosition02.x - screenPosition01.x - x); 
 
-        if (a > PlayerCamera01.pixelWidth * 0.55)
+        if (gap > PlayerCamera01.pixelWidth * 0.55)
         {
             return false;
         }

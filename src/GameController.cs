@@ -86,7 +86,7 @@ public class GameController: MonoBehaviour
       }
   }
 
-   public void StopAudioLightSide(AudioClip audioClip)
+   public void StopAudioAtLightSide(AudioClip audioClip)
    {
      // Stops only when the given clip is the current one, so a stale call cannot cut off a newer
      // clip.

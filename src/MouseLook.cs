@@ -19,14 +19,14 @@ public class MouseLook : MonoBehaviour {
     void Update() {
         if (axes == RotationAxes.MouseXAndY) {
             // Yaw is read back from the transform each frame, so only pitch is accumulated.
-            float _rotationX = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
+            float rotationX = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
 
             rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
             // Pitch stays within minimumY..maximumY, -60..60 degrees by default.
             rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 
             // Pitch is negated so that moving the mouse up tilts the view up.
-            transform.localEulerAngles = new Vector3(-rotationY, _rotationX, 0);
+            transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0);
         } else if (axes == RotationAxes.MouseX) {
             transform.Rotate(0, Input.GetAxis("Mouse X") * sensitivityX, 0);
         } else {

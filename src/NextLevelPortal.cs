@@ -6,9 +6,9 @@ public class NextLevelPortal : MonoBehaviour {
 	/// Static, so the count of players inside is shared by every portal and survives a level load
 	/// unless reset.
 	/// </summary>
-	public static int playCount = 0;
+	public static int playerCount = 0;
 	
-	bool clickLock = false;
+	bool loadLock = false;
 	
 	void OnTriggerEnter (Collider other)
 	{
@@ -16,7 +16,7 @@ public class NextLevelPortal : MonoBehaviour {
 		if(GameController.Get.DarkPlayer.collider == other
 			|| GameController.Get.LightPlayer.collider == other)
 		{
-			playCount++;
+			playerCount++;
 		}
 	}
 	void OnTriggerExit (Collider other)
@@ -25,7 +25,7 @@ public class NextLevelPortal : MonoBehaviour {
 		if(GameController.Get.DarkPlayer.collider == other
 			|| GameController.Get.LightPlayer.collider == other)
 		{
-			playCount--;
+			playerCount--;
 		}
 		
 			
@@ -33,20 +33,20 @@ public class NextLevelPortal : MonoBehaviour {
 	
 	void Update ()
 	{
-		if(playCount>= 2)
+		if(playerCount>= 2)
 		{
 			// Level 6 wraps back to level 0 instead of loading a next level.
 			if(Application.loadedLevel == 6)
 			{
-				playCount = 0;
+				playerCount = 0;
 				Application.LoadLevel(0);
 			}
-			else if(!clickLock)
+			else if(!loadLock)
 			{
 				Application.LoadLevel(Application.loadedLevel+1);
 				// Stops this portal loading again in later frames while the load is pending.
-				clickLock = true;
-				playCount = 0;
+				loadLock = true;
+				playerCount = 0;
 			}
 		}
 	}

@@ -79,7 +79,7 @@ public class PlayerModel : MonoBehaviour {
 		crouchFraction = 0;
 	}
 	
-	public void Shoot (GameObject bulletPrefab, float zPosition, int mLayer)
+	public void Shoot (GameObject bulletPrefab, float zPosition, int layer)
 	{
 		if(bulletPrefab != null)
 		{
@@ -90,7 +90,7 @@ public class PlayerModel : MonoBehaviour {
 				offset = -2;
 			
 			GameObject bulletGameObject = MonoBehaviour.Instantiate(bulletPrefab, new Vector3(transform.position.x + offset, transform.position.y, zPosition), Quaternion.identity) as GameObject;
-			bulletGameObject.layer = mLayer;
+			bulletGameObject.layer = layer;
 			Bullet bullet = bulletGameObject.GetComponent<Bullet>();
 			bullet.Direction = cacheLastVelocity;
 
@@ -148,7 +148,7 @@ public class PlayerModel : MonoBehaviour {
 			if(isDarkSide)
 				GameController.Get.StopAudioAtDarkSide(MoveSFX);
 			else
-				GameController.Get.StopAudioLightSide(MoveSFX);
+				GameController.Get.StopAudioAtLightSide(MoveSFX);
 		}
 	}
 

@@ -16,7 +16,7 @@ public class JobTests {
     string Start(int level) {
         Console.SetOut(output);
         Levels.Register();
-        NextLevelPortal.playCount = 0;
+        NextLevelPortal.playerCount = 0;
         Host.Load(level);
         Program.Step("");
         return output.ToString();
@@ -301,10 +301,10 @@ public class JobTests {
         Start(1);
         Place("Dark Character", 40, 0);
         Run("");
-        Assert.Equal(1, NextLevelPortal.playCount);
+        Assert.Equal(1, NextLevelPortal.playerCount);
         Place("Dark Character", 0, 0);
         Run("");
-        Assert.Equal(0, NextLevelPortal.playCount);
+        Assert.Equal(0, NextLevelPortal.playerCount);
         Place("Dark Character", 40, 0);
         Place("Light Character", 40, 10);
         Assert.Contains("level 2 Level2 loaded", Run(""));
@@ -315,7 +315,7 @@ public class JobTests {
         Start(6);
         Place("Dark Enemy", 40, 0);
         Run("");
-        Assert.Equal(0, NextLevelPortal.playCount);
+        Assert.Equal(0, NextLevelPortal.playerCount);
         Place("Dark Character", 40, 0);
         Place("Light Character", 40, 10);
         Assert.Contains("level 0 Menu loaded", Run(""));
